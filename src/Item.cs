@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain class, not a MonoBehaviour, so it cannot be attached.
+/// </summary>
+public class Item{
+}

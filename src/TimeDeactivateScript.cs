@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class TimeDeactivateScript : MonoBehaviour
+{
+    public float time;
+
+	void Start ()
+    {
+    }
+
+    void OnEnable()
+    {
+    }
+
+    IEnumerator deactivateObject ()
+    {
+		yield return new WaitForSeconds (time);
+        gameObject.SetActive (false);
+	}
+}
