@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using System.Security.Cryptography.X509Certificates;
 
 using GoogleMobileAds.Api;
-using GoogleMobileAds.Common;
 using System;
 using UnityEngine.UI;
 using TapjoyUnity;
@@ -54,7 +53,7 @@ public class AdsManager : MonoBehaviour
         Tapjoy.GetCurrencyBalance();
     }
 
-    void ApplicationPause(bool flag)
+    void OnApplicationPause(bool flag)
     {
         if (flag)
         {

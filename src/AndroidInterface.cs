@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using UnityEngine.Purchasing;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi.SavedGame;
 using System.Security.Cryptography;
 
 public class AndroidInterface : MonoBehaviour, IStoreListener
@@ -138,6 +137,7 @@ public class AndroidInterface : MonoBehaviour, IStoreListener
 		{
 			AndroidJavaClass class1 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			activity = class1.GetStatic<AndroidJavaObject>("currentActivity");
+			BasicAndroidUnity = new AndroidJavaObject("com.unity3d.plugin.BasicAndroidUnity", activity);
             GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
             PlayGamesPlatform.Activate();
             IsLoggedIn = true;

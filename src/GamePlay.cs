@@ -136,7 +136,7 @@ public class GamePlay : PopUpBase
         }
         else
         {
-            PlayerMovement.instance.InputProcessor_TapEvent(btnGamObject.name);
+            PlayerMovement.instance.InputProcessor_TapEvent(btnGamObject.name, null);
         }
     }
 
@@ -154,10 +154,10 @@ public class GamePlay : PopUpBase
             }
         }else if (Input.GetKey(KeyCode.LeftArrow))
         {
-            PlayerMovement.instance.InputProcessor_TapEvent("JUMP");
+            PlayerMovement.instance.InputProcessor_TapEvent("JUMP", null);
         }else if (Input.GetKey(KeyCode.RightArrow))
         {
-            PlayerMovement.instance.InputProcessor_TapEvent("TAP");
+            PlayerMovement.instance.InputProcessor_TapEvent("TAP", null);
         }
     }
 

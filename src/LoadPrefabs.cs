@@ -6,11 +6,12 @@ public class LoadPrefabs : MonoBehaviour
 	/// Static, so once it is set, Awake in later instances skips creating it.
 	/// </summary>
 	public static GameObject androidInterface;
+	public GameObject androidInterfacePrefab;
 	void Awake () 
 	{
 		if (androidInterface == null)
 		{
-			androidInterface = Instantiate(androidInterface) as GameObject;
+			androidInterface = Instantiate(androidInterfacePrefab) as GameObject;
 			androidInterface.name = "AndroidInterface";
 		}
 	}

@@ -97,6 +97,11 @@ public class PopUpManager : MonoBehaviour
 		}
 	}
 	
+	public static void HidePopUp (PopUp popup, System.Action callBack)
+	{
+		HidePopUp (popup, true, callBack);
+	}
+
 	private static void HideCurrentPopUp (PopUp popup)
 	{
 		instance.CurrentOverlayedPopUps.Remove (popup);

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
 using UnityEngine.Advertisements;
-using Prime31;
 
 public class Shop : PopUpBase {
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.Advertisements;
-using Tapjoy;
 using System.Collections.Generic;
 
 public class ShowAdOnStart : MonoBehaviour {

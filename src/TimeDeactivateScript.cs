@@ -11,6 +11,7 @@ public class TimeDeactivateScript : MonoBehaviour
 
     void OnEnable()
     {
+        StartCoroutine (deactivateObject ());
     }
 
     IEnumerator deactivateObject ()

@@ -1,0 +1,6 @@
+public enum ButtonType
+{
+	OK,
+	CLOSE,
+	CANCEL
+}

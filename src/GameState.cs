@@ -1,0 +1,8 @@
+public enum GameState
+{
+	NONE,
+	RUNNING,
+	PAUSE,
+	OVER,
+	RESTART
+}

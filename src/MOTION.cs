@@ -1,0 +1,6 @@
+public enum MOTION
+{
+	CURVE,
+	LERP,
+	MOVETOWARDS
+}

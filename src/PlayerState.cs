@@ -1,0 +1,10 @@
+public enum PlayerState
+{
+	NONE,
+	RUNNING,
+	JUMP,
+	CHERRY,
+	SLEDGE,
+	FAIL,
+	PLAYER_PAUSE
+}

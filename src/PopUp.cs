@@ -1,0 +1,15 @@
+public enum PopUp
+{
+	HOME,
+	TUTORIAL,
+	GAMEPLAY,
+	PAUSE,
+	CONTINUE,
+	OVER,
+	RATE,
+	SHOP,
+	BOOST,
+	SETTINGS,
+	NO_ADS,
+	QUIT
+}

@@ -1,0 +1,5 @@
+public enum ScreenState
+{
+	HIDDEN,
+	SHOWN
+}

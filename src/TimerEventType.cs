@@ -1,0 +1,5 @@
+public enum TimerEventType
+{
+	TICK,
+	ENDED
+}
