@@ -15,6 +15,7 @@ public static class Game
 		PlayerPrefs.Path = Path.Combine (Path.GetTempPath (), "game-tests.playerprefs.json");
 		File.WriteAllText (PlayerPrefs.Path, prefs);
 		PlayerPrefs.Reload ();
+		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor (typeof (PlayerDataFile).TypeHandle);
 		PlayerMovement.state = GameState.NONE;
 		GameConstants.ShowTutorial = tutorial;
 		GameConstants.AdsDisabled = false;
@@ -40,9 +41,33 @@ public static class Game
 	public static string Label (PopUp popUp, string path) =>
 		PopUpManager.instance.dPopup[popUp].popUpBase.transform.Find (path).GetComponent<UnityEngine.UI.Text> ().text;
 
-	/// <summary>Seconds of running until the character is just short of z.</summary>
+	/// <summary>Runs frames until the character reaches z, or the run stops.</summary>
 	public static void RunTo (this Player player, float z)
 	{
 		while (Character.transform.position.z < z && PlayerMovement.state == GameState.RUNNING) Engine.RunFrame ();
+	}
+
+	/// <summary>Puts a piece of the pool on the road the character runs on, as the patterns do.</summary>
+	public static Transform Place (string piece, float distance)
+	{
+		ObstacleGeneration.instance.AddObstacleFromPoolOnCurrentRoad (PlayerMovement.LANE.MID, distance, piece);
+		return ObstacleGeneration.instance.obstaclesOnCurrentRoad.Last ();
+	}
+
+	/// <summary>Plays like a person: punches doors and jumps barrels and snowballs just before them.</summary>
+	public static void Survive (this Player player, float seconds)
+	{
+		for (float t = 0; t < seconds && PlayerMovement.state == GameState.RUNNING; t += Engine.Step) {
+			float z = Character.transform.position.z;
+			Transform next = ObstacleGeneration.instance.obstaclesOnCurrentRoad
+				.Where (o => o.gameObject.activeSelf && o.position.z > z).OrderBy (o => o.position.z).FirstOrDefault ();
+			float d = next == null ? 99 : next.position.z - z;
+			if (next != null && next.GetComponent<ObstacleBoom> () != null && d < 5 && !Character.hitSuccessful)
+				player.Do ("key RightArrow");
+			else if (next != null && next.GetComponent<ObstacleBoom1> () != null && d < 7 && PlayerMovement.playerState == PlayerState.RUNNING)
+				player.Do ("key LeftArrow");
+			else
+				Engine.RunFrame ();
+		}
 	}
 }
