@@ -102,7 +102,10 @@ public static class Scenes
 			Turn (env.transform, "RightTurn", 1);
 		}
 		GameObject transitions = Make ("Transitions", y: -600);
-		Make ("EndPoint", Make ("Bridge", transitions.transform).transform, z: 30);
+		GameObject bridge = Make ("Bridge", transitions.transform);
+		Make ("EndPoint", bridge.transform, z: 30);
+		Box (Make ("CurrentRoadCollider", bridge.transform), 30, 6, 1, 1, 1);
+		Box (Make ("RoadSwitchCollider", bridge.transform), 30, 6, 1, 1, 15);
 
 		GameObject world = Make ("World");
 		Make ("FirstRoadStartPoint", world.transform);

@@ -44,7 +44,7 @@ public static class Game
 	/// <summary>Runs frames until the character reaches z, or the run stops.</summary>
 	public static void RunTo (this Player player, float z)
 	{
-		while (Character.transform.position.z < z && PlayerMovement.state == GameState.RUNNING) Engine.RunFrame ();
+		for (int i = 0; i < 1000 && Character.transform.position.z < z && PlayerMovement.state == GameState.RUNNING; i++) Engine.RunFrame ();
 	}
 
 	/// <summary>Puts a piece of the pool on the road the character runs on, as the patterns do.</summary>

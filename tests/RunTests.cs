@@ -89,3 +89,51 @@ public class RunTests
 		Assert.Equal (GameState.OVER, PlayerMovement.state);
 	}
 }
+
+public class PickupTests
+{
+	[Fact]
+	public void CoinsCountForTheRunAndTheSavedTotalAndTheThirdCherryGivesThePower ()
+	{
+		Player player = Game.Start ("{\"TOTAL_COINS\": 5}");
+		player.Run ("click PlayBtn", "wait 0.5");
+		Game.Place ("Coin (2)", 80);
+		Game.Place ("cherries (2)", 3);
+		Game.Place ("cherries (3)", 3);
+		player.RunTo (21);
+		Assert.Equal ("1", Game.Label (PopUp.GAMEPLAY, "Coins"));
+		Assert.Equal (6, PlayerDataFile.TotalCoins);
+		Assert.Equal (PlayerState.RUNNING, PlayerMovement.playerState);
+		Game.Place ("cherries (4)", 3);
+		player.RunTo (26);
+		Assert.Equal (PlayerState.CHERRY, PlayerMovement.playerState);
+		Assert.Equal (GameConstants.POWER_SPEED, Game.Character.characterSpeed);
+		Assert.Equal (0, GamePlay.SESSION_CHERRIES);
+		Game.Place ("barrel", 3);
+		Game.Place ("snowball", 3);
+		player.RunTo (33);
+		Assert.Equal (PlayerState.CHERRY, PlayerMovement.playerState);
+		player.RunTo (80);
+		Assert.Equal (GameState.RUNNING, PlayerMovement.state);
+		Assert.Equal (PlayerState.RUNNING, PlayerMovement.playerState);
+		Assert.Equal ("1", Game.Label (PopUp.GAMEPLAY, "Doors"));
+	}
+
+	[Fact]
+	public void PowerBtnSpendsASledgeAtMostThreeTimesARunForTheLengthOfItsLevel ()
+	{
+		Player player = Game.Start ("{\"SLEDGES\": 5, \"SLEDGE_LVL\": 2}");
+		player.Run ("click PlayBtn", "wait 0.5");
+		for (int i = 0; i < 3; i++) {
+			player.Run ("click PowerBtn");
+			Assert.Equal (PlayerState.SLEDGE, PlayerMovement.playerState);
+			Assert.Equal (GameConstants.SLEDGE_POWER_DURATION[2], Game.Character.powerUpTime);
+			PlayerMovement.instance.ChangePlayerState (PlayerState.RUNNING);
+		}
+		Assert.Equal (2, PlayerDataFile.Sledges);
+		Assert.False (GamePlay.instance.powerBtn.activeSelf);
+		player.Run ("click PowerBtn");
+		Assert.Equal (2, PlayerDataFile.Sledges);
+		Assert.Equal ("2", Game.Label (PopUp.GAMEPLAY, "Sledges"));
+	}
+}
