@@ -20,6 +20,7 @@ public static class Game
 		GameConstants.ShowTutorial = tutorial;
 		GameConstants.AdsDisabled = false;
 		Phone.InstalledPackages.Clear ();
+		GooglePlayGames.PlayGamesPlatform.Instance.Leaderboards.Clear ();
 		Phone.Country = "US";
 		InterstitialAd.Fill = true;
 		Advertisement.Result = ShowResult.Finished;
