@@ -10,8 +10,13 @@ using Xunit;
 /// <summary>Starts the game through the player, on fresh saved data, and reaches its parts.</summary>
 public static class Game
 {
+	/// <summary>What the game and the stand-ins printed since the start.</summary>
+	public static readonly System.Text.StringBuilder Log = new System.Text.StringBuilder ();
+
 	public static Player Start (string prefs = "{}", bool tutorial = false)
 	{
+		Log.Clear ();
+		Debug.Output = line => Log.AppendLine (line);
 		PlayerPrefs.Path = Path.Combine (Path.GetTempPath (), "game-tests.playerprefs.json");
 		File.WriteAllText (PlayerPrefs.Path, prefs);
 		PlayerPrefs.Reload ();
