@@ -62,6 +62,7 @@ public class CameraMovement : MonoBehaviour
 
 	public void ShakeCameraPosition(int times, float shakingSpeed, float shakingOffset)
 	{
+		rotationShakeNumber = times;
 		Reset (times, shakingSpeed, shakingOffset);
 	}
 }

@@ -24,6 +24,8 @@ namespace UnityEngine
 		public static Vector3 operator / (Vector3 a, float d) => new Vector3 (a.x / d, a.y / d, a.z / d);
 		public static bool operator == (Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
 		public static bool operator != (Vector3 a, Vector3 b) => !(a == b);
+		public override bool Equals (object o) => o is Vector3 v && this == v;
+		public override int GetHashCode () => 0;
 		public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y, 0f);
 		public static Vector3 Scale (Vector3 a, Vector3 b) => new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z);
 		public static float Dot (Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
