@@ -7,7 +7,7 @@ using Xunit;
 public class ServiceTests
 {
 	[Fact]
-	public void TheBannerShowsWhileMoreThanOnePopUpIsOpen ()
+	public void TheBannerShowsWhileMoreThanOnePopUpIsOpenAndALoadedInterstitialIsKeptUntilShown ()
 	{
 		Player player = Game.Start ();
 		Assert.False (BannerView.Showing);
@@ -15,6 +15,12 @@ public class ServiceTests
 		Assert.True (BannerView.Showing);
 		player.Run ("click CloseBtn", "wait 1");
 		Assert.False (BannerView.Showing);
+		InterstitialAd loaded = AdsManager.interstitial;
+		AdsManager.RequestInterstitial ();
+		Assert.Same (loaded, AdsManager.interstitial);
+		AdsManager.ShowInterstitial ();
+		AdsManager.RequestInterstitial ();
+		Assert.NotSame (loaded, AdsManager.interstitial);
 	}
 
 	[Fact]
