@@ -29,6 +29,15 @@ namespace TapjoyUnity
 			OnConnectSuccess?.Invoke ();
 		});
 
+		/// <summary>A new start of the app: not connected, no listeners.</summary>
+		internal static void Reset ()
+		{
+			IsConnected = false;
+			OnConnectSuccess = OnConnectFailure = null;
+			OnEarnedCurrency = null;
+			TJPlacement.Reset ();
+		}
+
 		public static void GetCurrencyBalance ()
 		{
 			int amount = EarnedCurrency;
@@ -45,6 +54,7 @@ namespace TapjoyUnity
 		readonly string name;
 
 		TJPlacement (string name) { this.name = name; }
+		internal static void Reset () { OnRequestSuccess = OnContentReady = null; OnRequestFailure = null; }
 		public static TJPlacement CreatePlacement (string name) => new TJPlacement (name);
 		public bool IsContentAvailable () => true;
 		public void ShowContent () => Debug.Log ("[tapjoy] placement " + name + " shown");

@@ -45,6 +45,7 @@ namespace UnityEngine
 			Errors.Clear ();
 			pendingScene = activeScene = -1;
 			QuitRequested = false;
+			TapjoyUnity.Tapjoy.Reset ();
 			Time.timeScale = 1f;
 			Time.time = 0f;
 			Input.Release ();
