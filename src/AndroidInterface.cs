@@ -158,7 +158,7 @@ public class AndroidInterface : MonoBehaviour, IStoreListener
 	{
 		if (IsLoggedIn)
 		{
-            Social.ReportScore(score, "YOUR_LEADERBOARD_ID", (bool status) =>
+            Social.ReportScore(score, "CgkIw4vx16YOEAIQBw", (bool status) =>
             {
                 Debug.Log("Score Posted " + status);
             });

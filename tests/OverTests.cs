@@ -28,7 +28,7 @@ public class OverTests
 		player.Run ("wait 0.06");
 		Assert.NotEqual (0, Camera.main.transform.eulerAngles.z);
 		Assert.Equal (GamePlay.SESSION_SCORE, PlayerDataFile.HighScore);
-		Assert.Equal (GamePlay.SESSION_SCORE, PlayGamesPlatform.Instance.Leaderboards["YOUR_LEADERBOARD_ID"]);
+		Assert.Equal (GamePlay.SESSION_SCORE, PlayGamesPlatform.Instance.Leaderboards["CgkIw4vx16YOEAIQBw"]);
 		player.Run ("wait 2.5");
 		Assert.Equal (0, Camera.main.transform.eulerAngles.z);
 		Assert.Equal (new[] { PopUp.GAMEPLAY }, Game.Shown);
