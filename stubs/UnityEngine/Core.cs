@@ -78,7 +78,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () => components.Where (c => !c.destroyed).OfType<T> ().FirstOrDefault ();
 		public T[] GetComponents<T> () => components.Where (c => !c.destroyed).OfType<T> ().ToArray ();
-		public T GetComponentInChildren<T> () => GetComponentsInChildren<T> ().FirstOrDefault ();
 		public T[] GetComponentsInChildren<T> () => transform.Walk ().Where (t => t.gameObject.activeInHierarchy)
 			.SelectMany (t => t.gameObject.GetComponents<T> ()).ToArray ();
 
@@ -112,7 +111,6 @@ namespace UnityEngine
 		public string tag { get => owner.tag; set => owner.tag = value; }
 		public T GetComponent<T> () => owner.GetComponent<T> ();
 		public T[] GetComponents<T> () => owner.GetComponents<T> ();
-		public T GetComponentInChildren<T> () => owner.GetComponentInChildren<T> ();
 		public T[] GetComponentsInChildren<T> () => owner.GetComponentsInChildren<T> ();
 		public void SendMessage (string method, object value = null) => owner.SendMessage (method, value);
 	}
@@ -201,7 +199,6 @@ namespace UnityEngine
 			}
 		}
 		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public void Translate (Vector3 v) => position += rotation * v;
 		public void Translate (float x, float y, float z) => Translate (new Vector3 (x, y, z));
@@ -245,12 +242,10 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopAllCoroutines () => coroutines.Clear ();
 		public void Invoke (string method, float time) => invocations.Add (new Invocation { method = method, at = Time.time + time, rate = -1f });
 		public void InvokeRepeating (string method, float time, float rate) =>
 			invocations.Add (new Invocation { method = method, at = Time.time + time, rate = rate });
 		public void CancelInvoke () => invocations.Clear ();
-		public bool IsInvoking (string method) => invocations.Any (i => i.method == method);
 	}
 
 	[AttributeUsage (AttributeTargets.Field)]

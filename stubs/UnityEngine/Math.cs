@@ -28,8 +28,6 @@ namespace UnityEngine
 		public override int GetHashCode () => 0;
 		public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y, 0f);
 		public static Vector3 Scale (Vector3 a, Vector3 b) => new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z);
-		public static float Dot (Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-		public static float Distance (Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDelta)
 		{

@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		public static bool GetKey (KeyCode key) => held.Contains (key);
 		public static bool GetKeyDown (KeyCode key) => down.Contains (key);
-		public static bool GetMouseButton (int button) => mouseHeld;
 		public static bool GetMouseButtonDown (int button) => mouseDown;
 		public static bool GetMouseButtonUp (int button) => mouseUp;
 
@@ -224,7 +223,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController;
 		public readonly List<string> triggers = new List<string> ();
 		public void SetTrigger (string name) { if (!triggers.Contains (name)) triggers.Add (name); }
 		public void ResetTrigger (string name) => triggers.Remove (name);
@@ -237,8 +235,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
-		public int playCount;
-		public void Play () { isPlaying = true; playCount++; }
+		public void Play () => isPlaying = true;
 		public void Stop () => isPlaying = false;
 	}
 
