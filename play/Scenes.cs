@@ -104,7 +104,7 @@ public static class Scenes
 		GameObject transitions = Make ("Transitions", y: -600);
 		GameObject bridge = Make ("Bridge", transitions.transform);
 		Make ("EndPoint", bridge.transform, z: 30);
-		Box (Make ("CurrentRoadCollider", bridge.transform), 30, 6, 1, 1, 1);
+		Box (Make ("CurrentRoadCollider", bridge.transform), 30, 6, 1, 1, 45);
 		Box (Make ("RoadSwitchCollider", bridge.transform), 30, 6, 1, 1, 15);
 
 		GameObject world = Make ("World");
@@ -149,7 +149,9 @@ public static class Scenes
 		GameObject road = Make (name, env);
 		Add<MeshRenderer> (road);
 		Make (name + "EndPoint", road.transform, z: RoadLength);
-		Box (Make ("CurrentRoadCollider", road.transform), 30, 6, 1, 1, 1);
+		// Past the road's end, straight ahead: it is reached on the next road when the way goes
+		// on straight, and passed by when a turn there has already switched the current road.
+		Box (Make ("CurrentRoadCollider", road.transform), 30, 6, 1, 1, RoadLength + 15);
 		Box (Make ("RoadSwitchCollider", road.transform), 30, 6, 1, 1, RoadLength / 2);
 	}
 

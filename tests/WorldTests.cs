@@ -49,5 +49,9 @@ public class WorldTests
 		player.RunTo (44 + Scenes.RoadLength);
 		player.Run ("wait 0.1");
 		Assert.Equal (90, Game.Character.transform.eulerAngles.y, 1);
+		Assert.Equal (second, SwitchRoad.CurrentRoad.startPoint);
+		player.Run ("wait 3.5");
+		Assert.Equal (GameState.RUNNING, PlayerMovement.state);
+		Assert.Equal (new Vector3 (10 + Scenes.RoadLength, 0, 45 + Scenes.RoadLength), GameObject.Find ("FirstRoadStartPoint").transform.position);
 	}
 }
