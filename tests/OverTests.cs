@@ -127,7 +127,7 @@ public class OverTests
 	}
 
 	[Fact]
-	public void TheRatePromptComesWhenItsCountRunsOutAndNeverOrRateStopsIt ()
+	public void TheRatePromptComesWhenItsCountRunsOutAndRateStopsIt ()
 	{
 		Player player = Crash ("{\"RATE_COUNT\": 0}");
 		ContinueShown (player);
