@@ -87,6 +87,7 @@ public class Player
 	void Click (string name)
 	{
 		PopUpManager manager = PopUpManager.instance;
+		if (manager == null) { Console.WriteLine ("no button " + name + ": no pop-ups yet"); return; }
 		foreach (PopUp type in manager.CurrentOverlayedPopUps.AsEnumerable ().Reverse ()) {
 			PopUpBase popUp = manager.dPopup[type].popUpBase;
 			Button button = popUp.GetComponentsInChildren<Button> ().FirstOrDefault (b => b.name == name);

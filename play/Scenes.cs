@@ -104,8 +104,8 @@ public static class Scenes
 		GameObject transitions = Make ("Transitions", y: -600);
 		GameObject bridge = Make ("Bridge", transitions.transform);
 		Make ("EndPoint", bridge.transform, z: 30);
-		Box (Make ("CurrentRoadCollider", bridge.transform), 30, 6, 1, 1, 45);
-		Box (Make ("RoadSwitchCollider", bridge.transform), 30, 6, 1, 1, 15);
+		Box (Make ("CurrentRoadCollider", bridge.transform), 30, 30, 1, 1, 45);
+		Box (Make ("RoadSwitchCollider", bridge.transform), 30, 30, 1, 1, 15);
 
 		GameObject world = Make ("World");
 		Make ("FirstRoadStartPoint", world.transform);
@@ -118,7 +118,7 @@ public static class Scenes
 		foreach (string door in new[] { "1_door_1", "2_door_1", "3_door_1", "1_door_2", "2_door_2", "3_door_2" }) {
 			GameObject go = Make (door, pool.transform);
 			go.layer = 11;
-			Box (go, 6, 4, 1, 2);
+			Box (go, 6, 12, 1, 6);
 			Add<ObstacleBoom> (go);
 			Add<MeshRenderer> (Make ("broken", go.transform));
 			Add<MeshRenderer> (Make ("right", go.transform));
@@ -134,8 +134,9 @@ public static class Scenes
 				Add<MeshRenderer> (go);
 				Box (Make ("Jump", go.transform), 6, 6, 2, 3, -1.5f);
 			}
-		for (int n = 2; n <= 16; n++) Collectible (pool.transform, "Coin (" + n + ")");
-		for (int n = 2; n <= 5; n++) Collectible (pool.transform, "cherries (" + n + ")").tag = "Cherry";
+		// (2) to (5) stand over a barrel or snowball, the reward for jumping it: as tall as the jump.
+		for (int n = 2; n <= 16; n++) Collectible (pool.transform, "Coin (" + n + ")", n <= 5 ? 12 : 1.5f);
+		for (int n = 2; n <= 5; n++) Collectible (pool.transform, "cherries (" + n + ")", 12).tag = "Cherry";
 		GameObject generation = Make ("ObstacleGeneration");
 		Add<ObstacleGeneration> (generation, o => o.resettingOffset = 5);
 		Add<PatternGeneration> (generation);
@@ -151,8 +152,8 @@ public static class Scenes
 		Make (name + "EndPoint", road.transform, z: RoadLength);
 		// Past the road's end, straight ahead: it is reached on the next road when the way goes
 		// on straight, and passed by when a turn there has already switched the current road.
-		Box (Make ("CurrentRoadCollider", road.transform), 30, 6, 1, 1, RoadLength + 15);
-		Box (Make ("RoadSwitchCollider", road.transform), 30, 6, 1, 1, RoadLength / 2);
+		Box (Make ("CurrentRoadCollider", road.transform), 30, 30, 1, 1, RoadLength + 15);
+		Box (Make ("RoadSwitchCollider", road.transform), 30, 30, 1, 1, RoadLength / 2);
 	}
 
 	static void Turn (Transform env, string name, int side)
@@ -160,13 +161,13 @@ public static class Scenes
 		GameObject turn = Make (name, env);
 		Add<MeshRenderer> (turn);
 		Make (name + "EndPoint", turn.transform, 10 * side, 0, 10).transform.localEulerAngles = new Vector3 (0, 90 * side, 0);
-		Box (Make (name + "Collider", turn.transform), 6, 6, 0.5f, 1, 10);
+		Box (Make (name + "Collider", turn.transform), 6, 30, 0.5f, 1, 10);
 	}
 
-	static GameObject Collectible (Transform pool, string name)
+	static GameObject Collectible (Transform pool, string name, float height)
 	{
 		GameObject go = Make (name, pool);
-		Box (go, 1.5f, 1.5f, 1.5f, 1);
+		Box (go, 1.5f, height, 1.5f, 0.25f + height / 2);
 		Add<Rotate> (go, r => r.speed = 90);
 		Add<CherryHandler> (go);
 		Add<MeshRenderer> (Make ("Mesh", go.transform, y: 1));

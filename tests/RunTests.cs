@@ -44,7 +44,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void JumpRisesAndASwipeDownDivesBackToTheRoad ()
+	public void JumpRisesAndASwipeDownDivesBackToTheRoadButAJumpDoesNotPassADoor ()
 	{
 		Player player = Play ();
 		player.Run ("key LeftArrow", "wait 0.2");
@@ -53,6 +53,9 @@ public class RunTests
 		player.Run ("swipe down", "wait 0.2");
 		Assert.Equal (PlayerState.RUNNING, PlayerMovement.playerState);
 		Assert.True (Game.Character.transform.position.y < 1.5f);
+		player.RunTo (70);
+		player.Run ("click JUMP", "wait 0.5");
+		Assert.Equal (GameState.OVER, PlayerMovement.state);
 	}
 
 	[Fact]
@@ -74,10 +77,12 @@ public class RunTests
 	{
 		Player player = Play ("{\"SLEDGES\": 1}");
 		Game.Place ("barrel", 85);
+		Game.Place ("Coin (2)", 0);
 		Game.Place ("snowball", 13);
 		player.RunTo (14);
 		player.Run ("click JUMP", "wait 0.7");
 		Assert.Equal (GameState.RUNNING, PlayerMovement.state);
+		Assert.Equal ("1", Game.Label (PopUp.GAMEPLAY, "Coins"));
 		player.Run ("click PowerBtn");
 		Assert.Equal (PlayerState.SLEDGE, PlayerMovement.playerState);
 		player.RunTo (100);

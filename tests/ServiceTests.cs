@@ -39,7 +39,7 @@ public class ServiceTests
 	public void AnOfferIsRecordedOnceAndPaysOnceWhenItsAppIsInstalled ()
 	{
 		Player player = Game.Start ();
-		player.Run ("send AndroidCallbacks OpenURL app.two#25#https://example.com/two", "send AndroidCallbacks OpenURL app.two#99#https://example.com/two");
+		player.Run ("send AndroidCallbacks ProcessPurchase app.two", "send AndroidCallbacks OpenURL app.two#25#https://example.com/two", "send AndroidCallbacks OpenURL app.two#99#https://example.com/two");
 		Assert.Contains ("[open url] https://example.com/two", Game.Log.ToString ());
 		Assert.Equal (1, PlayerDataFile.PackageCount);
 		player.Run ("send AndroidCallbacks appInstall app.two");

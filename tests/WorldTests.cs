@@ -4,11 +4,13 @@ using Xunit;
 public class WorldTests
 {
 	[Fact]
-	public void RoadsAreLaidAheadWithPiecesAndPiecesBehindTheCameraGoBackToThePool ()
+	public void RoadsAreLaidAheadWithPiecesEvenWhenTheSwitchIsJumpedAndPiecesBehindTheCameraGoBackToThePool ()
 	{
 		Player player = Game.Start ();
 		player.Run ("click PlayBtn");
-		player.Survive (5);
+		player.Survive (3.9f);
+		player.Run ("click JUMP");
+		player.Survive (1.1f);
 		Transform second = GameObject.Find ("SecondRoadStartPoint").transform;
 		Assert.Equal (35 + Scenes.RoadLength, second.position.z, 3);
 		Assert.NotEqual (0, second.childCount - 1);

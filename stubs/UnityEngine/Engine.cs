@@ -88,10 +88,10 @@ namespace UnityEngine
 			if (m == null || c.destroyed) return null;
 			try {
 				return m.Invoke (c, m.GetParameters ().Length == 1 ? new[] { arg } : null);
-			} catch (TargetInvocationException e) {
+			} catch (Exception e) when (e is TargetInvocationException || e is ArgumentException) {
 				Exception inner = e.InnerException ?? e;
 				Errors.Add (inner.ToString ());
-				Debug.Log ("Exception in " + c.GetType ().Name + "." + name + ": " + inner);
+				Debug.Log ("Exception in " + c.GetType ().Name + "." + name + ": " + (inner is ArgumentException ? inner.Message : inner));
 				return null;
 			}
 		}
