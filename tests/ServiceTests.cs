@@ -15,6 +15,7 @@ public class ServiceTests
 		Assert.True (BannerView.Showing);
 		player.Run ("click CloseBtn", "wait 1");
 		Assert.False (BannerView.Showing);
+		AdsManager.RequestInterstitial ();
 		InterstitialAd loaded = AdsManager.interstitial;
 		AdsManager.RequestInterstitial ();
 		Assert.Same (loaded, AdsManager.interstitial);
