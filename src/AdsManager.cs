@@ -30,6 +30,9 @@ public class AdsManager : MonoBehaviour
         Tapjoy.OnConnectSuccess += Tapjoy_OnConnectSuccess;
         Tapjoy.OnConnectFailure += Tapjoy_OnConnectFailure;
         Tapjoy.OnEarnedCurrency += Tapjoy_OnEarnedCurrency;
+        TJPlacement.OnRequestSuccess += TJPlacement_OnRequestSuccess;
+        TJPlacement.OnRequestFailure += TJPlacement_OnRequestFailure;
+        TJPlacement.OnContentReady += TJPlacement_OnContentReady;
     }
 
     void Tapjoy_OnEarnedCurrency(string currencyName, int amount)
@@ -66,9 +69,6 @@ public class AdsManager : MonoBehaviour
         // The offer wall is shown as soon as its content is ready, through
         // TJPlacement_OnContentReady.
         TJPlacement tJPlacement = TJPlacement.CreatePlacement("InsufficientCurrency");
-        TJPlacement.OnRequestSuccess += TJPlacement_OnRequestSuccess;
-        TJPlacement.OnRequestFailure += TJPlacement_OnRequestFailure;
-        TJPlacement.OnContentReady += TJPlacement_OnContentReady;
         tJPlacement.RequestContent();
     }
 

@@ -37,6 +37,10 @@ public class AndroidInterface : MonoBehaviour, IStoreListener
         ShowAlertPopUpWithTwoButtons("Quit ?", "Do you want to exit ?", "Yes", "No", CallBacks.OnQuit, CallBacks.OnQuitCancel);
 
     }
+	public void OnQuit()
+	{
+		Application.Quit();
+	}
 	public static void ShowPopUp(string message)
 	{
 		if(activity != null) {

@@ -48,7 +48,8 @@ public class Boost : PopUpBase
         }
         else if (btnGamObject.name== "UpgradeBtn")
         {
-            if(PlayerDataFile.TotalCoins >= GameConstants.SLEDGE_UPGRADE_COST[PlayerDataFile.SledgesLvl])
+            // Levels run 0 to the last cost's index; the last level has no upgrade.
+            if(PlayerDataFile.SledgesLvl < GameConstants.SLEDGE_UPGRADE_COST.Length - 1 && PlayerDataFile.TotalCoins >= GameConstants.SLEDGE_UPGRADE_COST[PlayerDataFile.SledgesLvl])
             {
                 PlayerDataFile.TotalCoins -= GameConstants.SLEDGE_UPGRADE_COST[PlayerDataFile.SledgesLvl];
                 ++PlayerDataFile.SledgesLvl;

@@ -93,9 +93,9 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void ThePhonesDialogsAndQuestionsReachThePhone ()
+	public void ThePhonesDialogsAndQuestionsReachThePhoneAndItsQuitAnswerQuits ()
 	{
-		Game.Start ();
+		Player player = Game.Start ();
 		AndroidInterface.ShowPopUp ("Hello");
 		AndroidInterface.ShowAlertPopUpWithOneButton ("Title", "Text", "Ok", AndroidInterface.CallBacks.OnOkKeyNotEnough);
 		AndroidInterface.instance.OnLater ();
@@ -111,6 +111,8 @@ public class ServiceTests
 		Assert.False (AndroidInterface.IsNetworkAvailable (true));
 		Phone.NetworkConnected = true;
 		Assert.Contains ("[phone] showAlert Network not available.", Game.Log.ToString ());
+		player.Run ("send AndroidCallbacks OnQuit");
+		Assert.False (player.Running);
 	}
 
 	[Fact]

@@ -72,15 +72,15 @@ public class ShopTests
 	public void OfferBtnOpensThePhonesWallInAListedCountryElseATapjoyPlacement ()
 	{
 		Player player = Game.Start ();
-		player.Run ("click CoinsBtn", "wait 1", "click OfferBtn");
-		Assert.Contains ("[tapjoy] placement InsufficientCurrency shown", Game.Log.ToString ());
+		player.Run ("click CoinsBtn", "wait 1", "click OfferBtn", "click OfferBtn");
+		Assert.Equal (2, Game.Log.ToString ().Split ("[tapjoy] placement InsufficientCurrency shown").Length - 1);
 		Phone.Country = "IN";
 		player.Run ("click OfferBtn");
 		Assert.Contains ("[phone] offer wall opened", Game.Log.ToString ());
 	}
 
 	[Fact]
-	public void BoostBuysAndUpgradesSledgesOnlyWithEnoughCoins ()
+	public void BoostBuysAndUpgradesSledgesOnlyWithEnoughCoinsAndNotPastTheLastLevel ()
 	{
 		Player player = Game.Start ("{\"TOTAL_COINS\": 350}");
 		player.Run ("click SledgeBtn", "wait 1", "click BuyBtn");
@@ -97,6 +97,11 @@ public class ShopTests
 		Assert.Equal (1, PlayerDataFile.SledgesLvl);
 		Assert.Equal ("50", Game.Label (PopUp.HOME, "Coins"));
 		Assert.Equal ("1", Game.Label (PopUp.HOME, "Sledges"));
+		PlayerDataFile.SledgesLvl = 4;
+		PlayerDataFile.TotalCoins = 20000;
+		player.Run ("click UpgradeBtn");
+		Assert.Equal (4, PlayerDataFile.SledgesLvl);
+		Assert.Equal (20000, PlayerDataFile.TotalCoins);
 	}
 
 	[Fact]
