@@ -91,7 +91,7 @@ namespace UnityEngine
 			} catch (Exception e) when (e is TargetInvocationException || e is ArgumentException) {
 				Exception inner = e.InnerException ?? e;
 				Errors.Add (inner.ToString ());
-				Debug.Log ("Exception in " + c.GetType ().Name + "." + name + ": " + (inner is ArgumentException ? inner.Message : inner));
+				Debug.Log ("Exception in " + c.GetType ().Name + "." + name + ": " + (e is ArgumentException ? inner.Message : inner));
 				return null;
 			}
 		}
