@@ -111,6 +111,8 @@ public class AdsManager : MonoBehaviour
         {
             string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 
+            if (interstitial != null)
+                interstitial.Destroy();
             // Initialize an InterstitialAd.
             interstitial = new InterstitialAd(adUnitId);
             // Create an empty ad request.

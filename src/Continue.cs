@@ -15,6 +15,10 @@ public class Continue : PopUpBase {
 	/// </summary>
 	public static bool continueRequest;
 	public InterstitialAd interstitial;
+	/// <summary>
+	/// Set when the player asks for a video continue. It is cleared on hide.
+	/// </summary>
+	bool videoRequest;
 
 	public override void Start ()
 	{
@@ -38,6 +42,7 @@ public class Continue : PopUpBase {
 				GCM.ShowToast ("Sorry no Offers available at your place.");
 			}
 		} else if (btnGamObject.name == "3_Cont_Btn") {
+			videoRequest = true;
 			ShowInterstitial ();
 		} else {
 
@@ -85,6 +90,7 @@ public class Continue : PopUpBase {
 	public override void OnHide ()
 	{
 		continueRequest = false;
+		videoRequest = false;
 		RequestInterstitial ();
 	}
 
@@ -171,6 +177,8 @@ public class Continue : PopUpBase {
 		// hides.
 		if(interstitial == null || !interstitial.IsLoaded ()){
 			string adUnitId = "ca-app-pub-0000000000000000/0000000000";
+			if (interstitial != null)
+				interstitial.Destroy ();
             interstitial = new InterstitialAd (adUnitId);
 
 			AdRequest request = new AdRequest.Builder().Build();
@@ -193,12 +201,13 @@ public class Continue : PopUpBase {
 	}
 
 	/// <summary>
-	/// A failed load also falls back to a Unity Ads video.
+	/// A failed load also falls back to a Unity Ads video, but only when the player asked for one.
 	/// </summary>
 	void Interstitial_OnAdFailedToLoad (object sender, AdFailedToLoadEventArgs e)
 	{
 		GCM.ShowToast ("Failed to load Video");
-        ShowAd();
+		if (videoRequest)
+			ShowAd();
 	}
 
 	/// <summary>

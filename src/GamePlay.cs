@@ -152,10 +152,10 @@ public class GamePlay : PopUpBase
             {
                 PlayerMovement.instance.ChangeState(GameState.PAUSE);
             }
-        }else if (Input.GetKey(KeyCode.LeftArrow))
+        }else if (Input.GetKeyDown(KeyCode.LeftArrow))
         {
             PlayerMovement.instance.InputProcessor_TapEvent("JUMP", null);
-        }else if (Input.GetKey(KeyCode.RightArrow))
+        }else if (Input.GetKeyDown(KeyCode.RightArrow))
         {
             PlayerMovement.instance.InputProcessor_TapEvent("TAP", null);
         }

@@ -233,7 +233,7 @@ public class ObstacleGeneration : MonoBehaviour
                     }
                     else
                     {
-                        tempObstacle.position = new Vector3(cordinates, 0, road.startPoint.position.z+road.startPoint.right.z);
+                        tempObstacle.position = new Vector3(cordinates, 0, road.startPoint.position.z);
                     }
                         break;
                 case PlayerMovement.LANE.RIGHT:

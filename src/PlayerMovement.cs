@@ -86,11 +86,11 @@ public class PlayerMovement : MonoBehaviour{
     public void ContinueGame()
     {
         ObstacleGeneration.instance.ClearAllObstacles();
+        isContinue = true;
         ChangeState(GameState.RUNNING);
         transform.GetChild(1).localPosition = playerObjPos;
         //To go a little ahead
         transform.position += new Vector3(0, 0, GameConstants.SPAWN_DIS);
-        isContinue = true;
 
         StartCoroutine(StopContinue());
     }

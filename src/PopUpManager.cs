@@ -121,8 +121,10 @@ public class PopUpManager : MonoBehaviour
 	
 	static IEnumerator ReversePopUps (System.Action callBack = null)
 	{
-		int i = 0;
-		while ( i < instance.CurrentOverlayedPopUps.Count) {
+		// From the top down: an animated hide removes its pop-up when it ends, which leaves the
+		// indices below it in place.
+		int i = instance.CurrentOverlayedPopUps.Count - 1;
+		while ( i >= 0) {
 			PopUp popup = instance.CurrentOverlayedPopUps [i];
 			if (instance.dPopup.ContainsKey (popup)) {
 				bool showNextPopUp = false;
@@ -131,7 +133,7 @@ public class PopUpManager : MonoBehaviour
 				}, false);
 				yield return showNextPopUp;
 			}
-			i ++;
+			i --;
 		}
 
 		instance.CurrentOverlayedPopUps.Clear ();

@@ -20,7 +20,7 @@ public class ScreenManager : MonoBehaviour
 		for (int a = 0; a < screenList.Length; a++) {
 			ScreenData s = screenList [a];
 			s.anim = s.ascreen.GetComponent<AbstractAnim> ();
-			screens.Add (s.screenEnum, s);
+			screens [s.screenEnum] = s;
 			
 			if (s.ascreen.gameObject.activeSelf) {
 				ShowScreen (s.screenEnum, null, null, true);
@@ -71,7 +71,7 @@ public class ScreenManager : MonoBehaviour
 			ShowNextScreen (screen, optionalData, callBack, showAnim);
 		}
 		
-		return screens [currentScreen].ascreen;
+		return screens [screen].ascreen;
 	}
 	
 	private static void HideCurrentScreen ()
@@ -98,6 +98,10 @@ public class ScreenManager : MonoBehaviour
 			});
 		} else {
 			screenState = ScreenState.SHOWN;
+
+			if (callBack != null) {
+				callBack ();
+			}
 		}
 	}
 	

@@ -57,9 +57,10 @@ public class OverTests
 	}
 
 	[Fact]
-	public void ContinueWithTooFewCoinsHidesItsButtonAndOtherButtonsLeadToOver ()
+	public void ContinueWithTooFewCoinsHidesItsButtonAnUnloadedAdPlaysNoVideoAndOtherButtonsLeadToOver ()
 	{
 		Player player = Crash ("{\"TOTAL_COINS\": 99}");
+		InterstitialAd.Fill = false;
 		ContinueShown (player);
 		player.Run ("click 1_Cont_Btn", "wait 1");
 		Assert.Equal (99, PlayerDataFile.TotalCoins);

@@ -30,6 +30,7 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd (string adUnitId) { this.adUnitId = adUnitId; }
 		public bool IsLoaded () => loaded;
+		public void Destroy () => loaded = false;
 
 		public void LoadAd (AdRequest request)
 		{
