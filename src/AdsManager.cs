@@ -165,6 +165,8 @@ public class AdsManager : MonoBehaviour
     public static void RequestBanner1()
     {
         string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
+        if (bannerView != null)
+            bannerView.Destroy();
         // Create an empty ad request.
         bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Top);
         // Load the banner with the request.

@@ -59,6 +59,7 @@ namespace GoogleMobileAds.Api
 		public static bool Showing { get; private set; }
 		public BannerView (string adUnitId, AdSize size, AdPosition position) { }
 		public void LoadAd (AdRequest request) => Showing = true;
+		public void Destroy () => Showing = false;
 		public void Show () { if (!Showing) Debug.Log ("[ad] banner shown"); Showing = true; }
 		public void Hide () { if (Showing) Debug.Log ("[ad] banner hidden"); Showing = false; }
 	}
