@@ -8,7 +8,7 @@ public class LoadNotDestructible : MonoBehaviour {
 	void Start () {
 		if(notDestructible==null)
 		{
-			notDestructible = (Transform)Instantiate(notDestructiblePrefab);
+			notDestructible = Instantiate(notDestructiblePrefab);
 		}
 	}
 }

@@ -11,7 +11,7 @@ public class LoadPrefabs : MonoBehaviour
 	{
 		if (androidInterface == null)
 		{
-			androidInterface = Instantiate(androidInterfacePrefab) as GameObject;
+			androidInterface = Instantiate(androidInterfacePrefab);
 			androidInterface.name = "AndroidInterface";
 		}
 	}

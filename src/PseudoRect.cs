@@ -9,13 +9,13 @@ public class PseudoRect
 	//Method to set Reference Rect
 	public static Rect SetRect (float x, float y, float width, float height)
 	{
-		float xRatio = (((float)x) / ((float)800));
+		float xRatio = x / 800f;
 		
-		float yRatio = (((float)y) / ((float)480));
+		float yRatio = y / 480f;
 				
-		float widthRatio = (((float)width) / ((float)800));
+		float widthRatio = width / 800f;
 		
-		float heightRatio = (((float)height) / ((float)480));
+		float heightRatio = height / 480f;
 		
 		float posX = xRatio * Screen.width;
 		
@@ -25,20 +25,18 @@ public class PseudoRect
 		
 		float sizeY = heightRatio * Screen.height;
 		
-		Rect tempRect = new Rect (posX, posY, sizeX, sizeY);
-		
-		return tempRect;
+		return new Rect (posX, posY, sizeX, sizeY);
 	}
 
 	public static Rect SetRect (Rect rect)
 	{
-		float xRatio = (((float)rect.x) / ((float)800));
+		float xRatio = rect.x / 800f;
 		
-		float yRatio = (((float)rect.y) / ((float)480));
+		float yRatio = rect.y / 480f;
 				
-		float widthRatio = (((float)rect.width) / ((float)800));
+		float widthRatio = rect.width / 800f;
 		
-		float heightRatio = (((float)rect.height) / ((float)480));
+		float heightRatio = rect.height / 480f;
 		
 		float posX = xRatio * Screen.width;
 		
@@ -48,35 +46,31 @@ public class PseudoRect
 		
 		float sizeY = heightRatio * Screen.height;
 
-		Rect tempRect = new Rect (posX, posY, sizeX, sizeY);
-		
-		return tempRect;
+		return new Rect (posX, posY, sizeX, sizeY);
 	}
 
 	public static Vector2 SetPoint (Vector2 point)
 	{
-		float temp = (((float)point.x) / ((float)800));
+		float xRatio = point.x / 800f;
 		
-		float temp1 = (((float)point.y) / ((float)480));
+		float yRatio = point.y / 480f;
 		
-		float posX = temp * Screen.width;
+		float posX = xRatio * Screen.width;
 		
-		float posY = temp1 * Screen.height;
+		float posY = yRatio * Screen.height;
 		
 		return new Vector2 (posX, posY);
 	}
 
 	public static float SetPointAtXAxis (float point)
 	{
-		float temp = (((float)point) / ((float)800));
-		float posX = temp * Screen.width;
-		return posX;
+		float xRatio = point / 800f;
+		return xRatio * Screen.width;
 	}
 
 	public static float SetPointAtYAxis (float point)
 	{
-		float temp = (((float)point) / ((float)480));
-		float posY = temp * Screen.height;
-		return posY;
+		float yRatio = point / 480f;
+		return yRatio * Screen.height;
 	}
 }

@@ -44,7 +44,7 @@ public class UILabelNumberTween : MonoBehaviour
 
             // For example, 0 to 1000 in 60 steps gives 16.67, which is cut to 16. It therefore
             // takes 63 frames rather than 60.
-            deltaStep = (float)(target - this.start) / (float)steps;
+            deltaStep = (float)(target - this.start) / steps;
 
             //Make sure the delta is not skipping the tween due to the value being too small
             if (deltaStep > 0)
