@@ -139,8 +139,8 @@ public class AndroidInterface : MonoBehaviour, IStoreListener
 
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			AndroidJavaClass class1 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			activity = class1.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			BasicAndroidUnity = new AndroidJavaObject("com.unity3d.plugin.BasicAndroidUnity", activity);
             GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
             PlayGamesPlatform.Activate();
@@ -175,18 +175,18 @@ public class AndroidInterface : MonoBehaviour, IStoreListener
 
     public static bool CheckPackageAppIsPresent(string package)
     {
-        AndroidJavaClass class1 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        activity = class1.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         if (activity != null)
         {
             AndroidJavaObject pm = activity.Call<AndroidJavaObject>("getPackageManager");
             AndroidJavaObject listOfInstalledPackages = pm.Call<AndroidJavaObject>("getInstalledPackages", 0);
-            int organisations = listOfInstalledPackages.Call<int>("size");
-            for (int i = 0; i < organisations; i++)
+            int packageCount = listOfInstalledPackages.Call<int>("size");
+            for (int i = 0; i < packageCount; i++)
             {
                 AndroidJavaObject app = listOfInstalledPackages.Call<AndroidJavaObject>("get", i);
-                string type = app.Get<string>("packageName");
-                if (type.CompareTo(package) == 0)
+                string packageName = app.Get<string>("packageName");
+                if (packageName.CompareTo(package) == 0)
                     return true;
             }
         }
