@@ -153,7 +153,7 @@ public class PlayerMovement : MonoBehaviour{
                     if (AndroidInterface.IsLoggedIn)
                     {
                         GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent(
-                                GPGSIds.event_cherry_used, 0x1);
+                                GPGSIds.event_cherry_used, 1);
                     }
 #endif
                     break;
@@ -166,7 +166,7 @@ public class PlayerMovement : MonoBehaviour{
                     if (AndroidInterface.IsLoggedIn)
                     {
                         GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent(
-                                GPGSIds.event_jump, 0x1);
+                                GPGSIds.event_jump, 1);
                     }
 #endif
                     break;
@@ -187,7 +187,7 @@ public class PlayerMovement : MonoBehaviour{
                     if (AndroidInterface.IsLoggedIn)
                     {
                         GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent(
-                                GPGSIds.event_obstacle_hit, 0x1);
+                                GPGSIds.event_obstacle_hit, 1);
                     }
 #endif
                     instance.animator.SetTrigger("Over");
@@ -282,7 +282,7 @@ public class PlayerMovement : MonoBehaviour{
     }
 
     //Player blinking when continuing
-    private void OnBlinknig()
+    private void OnBlinking()
     {
         tempBlinkingTime += (direction * Time.deltaTime);
         if ((tempBlinkingTime * direction) >= 0f)
@@ -319,7 +319,7 @@ public class PlayerMovement : MonoBehaviour{
                     if (AndroidInterface.IsLoggedIn)
                     {
                         GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent(
-                                GPGSIds.event_level_10, 0x1);
+                                GPGSIds.event_level_10, 1);
                     }
                 }
 #elif UNITY_IOS
@@ -351,7 +351,7 @@ public class PlayerMovement : MonoBehaviour{
         if (AndroidInterface.IsLoggedIn)
         {
                GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent(
-                    GPGSIds.event_session_count, 0x1);
+                    GPGSIds.event_session_count, 1);
         }
 #elif UNITY_IOS
                GameCenterShowAchievement.AchievementGamePlayed();
@@ -431,7 +431,7 @@ public class PlayerMovement : MonoBehaviour{
                 if (AndroidInterface.IsLoggedIn)
                 {
                     GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent(
-                        GPGSIds.event_jump_dive, 0x1);
+                        GPGSIds.event_jump_dive, 1);
                 }
 #endif
                 initialVel = -70;
@@ -484,7 +484,7 @@ public class PlayerMovement : MonoBehaviour{
                     if (AndroidInterface.IsLoggedIn)
                     {
                         GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent(
-                            GPGSIds.event_tapped_to_punch, 0x1);
+                            GPGSIds.event_tapped_to_punch, 1);
                     }
 #endif
                 }
@@ -496,7 +496,7 @@ public class PlayerMovement : MonoBehaviour{
     private bool CheckForObstacle()
     {
         RaycastHit hit = new RaycastHit();
-        Ray ray = new Ray(new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.forward);
+        Ray ray = new Ray(transform.position, transform.forward);
 
         if (Physics.Raycast(ray, out hit, 15, 1 << 11))
         {
@@ -532,7 +532,7 @@ public class PlayerMovement : MonoBehaviour{
         {
             if (blink)
             {
-                OnBlinknig();
+                OnBlinking();
             }
             switch (playerState)
             {
